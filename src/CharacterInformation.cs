@@ -1,0 +1,10 @@
+namespace RolePlaying
+{
+    public struct CharacterInformation
+    {
+        public bool hasSpecialSkill;
+        public bool isTrader;
+        public int peaceLevel;
+        public int friendLevel;
+    }
+}

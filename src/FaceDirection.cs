@@ -1,0 +1,11 @@
+namespace RolePlaying
+{
+    public enum FaceDirection
+    {
+        Left,
+        Right,
+        Up,
+        Down,
+        LAST_INDEX
+    }
+}

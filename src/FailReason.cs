@@ -1,0 +1,10 @@
+namespace RolePlaying
+{
+    public enum FailReason
+    {
+        None,
+        Fail,
+        Quit,
+        LAST_INDEX
+    }
+}

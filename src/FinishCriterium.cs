@@ -1,0 +1,11 @@
+namespace RolePlaying
+{
+    public enum FinishCriterium
+    {
+        UseItem,
+        TalkToNPC,
+        ItemToGet,
+        UseObject,
+        LAST_INDEX
+    }
+}

@@ -1,0 +1,12 @@
+namespace RolePlaying
+{
+    public enum GameObjectType
+    {
+        Dummy,
+        Chest,
+        Collectable,
+        Teleporter,
+        FocusStand,
+        LAST_INDEX
+    }
+}

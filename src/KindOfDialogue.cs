@@ -1,0 +1,14 @@
+namespace RolePlaying
+{
+    public enum KindOfDialogue
+    {
+        NotSet,
+        Name,
+        Quest,
+        Trade,
+        SpecialSkill,
+        Hello,
+        Bye,
+        LAST_INDEX
+    }
+}

@@ -1,0 +1,11 @@
+namespace RolePlaying
+{
+    public enum Knowledge_Index
+    {
+        Undefined,
+        UseFocusGem,
+        UseFocusStand,
+        UseTeleporter,
+        LAST_INDEX
+    }
+}

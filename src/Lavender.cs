@@ -1,0 +1,18 @@
+namespace RolePlaying
+{
+    class Lavender : Item
+    {
+        public Lavender(Level level, int count)
+        {
+            this.Level = level;
+            Count = count;
+            this.type = eKindOfItem.Lavender;
+            LoadContent();
+        }
+
+        public override void UsedItem(Player actor, Microsoft.Xna.Framework.GameTime gameTime)
+        {
+
+        }
+    }
+}

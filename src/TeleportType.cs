@@ -1,0 +1,9 @@
+namespace RolePlaying
+{
+    public enum TeleportType
+    {
+        Teleport,
+        End,
+        LAST_INDEX
+    }
+}

@@ -1,0 +1,12 @@
+using Microsoft.Xna.Framework;
+
+namespace RolePlaying
+{
+    public enum eCharacterCondition
+    {
+        kDead,
+        kInsensible,
+        kPoisened,
+        kAlive
+    }
+}

@@ -1,0 +1,16 @@
+using Microsoft.Xna.Framework;
+
+namespace RolePlaying
+{
+    public enum eGameObjectType
+    {
+        Dummy,
+        Chest,
+        Plant,
+        DroppedItem,
+        Teleporter,
+        FocusStand,
+        Gardengate,
+        LAST_INDEX,
+    }
+}

@@ -1,0 +1,11 @@
+namespace RolePlaying
+{
+    public enum eGuild
+    {
+        kNone,
+        kBandit,
+        kWizard,
+        kDwarf,
+        kOrc,
+    }
+}

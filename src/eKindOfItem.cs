@@ -1,0 +1,34 @@
+namespace RolePlaying
+{
+    public enum eKindOfItem
+    {
+        Undefined, 
+        Gem, 
+        Key, 
+        Beer, 
+        OldRing, 
+        FocusGem,
+        Coin,
+        manapotion,
+        WildBerry,
+        SunStem,
+        HealPlant,
+        ManaGem,
+        Moonshine,
+        healpotion,
+        Strawberry,
+        LevelGem,
+        DebugGem,
+        RedSun,
+        DarkFarn,
+        DragonEye,
+        Crossfarn,
+        FingerPlant,
+        FireBush,
+        WildRose,
+        TechJunk,
+        Dummy,
+        Lavender,
+        LAST_INDEX
+    }
+}

@@ -1,0 +1,14 @@
+namespace RolePlaying
+{
+    public enum eKindOfSystemMessage
+    {
+        kQuestStartet,
+        kInformation,
+        kAddKnowledge,
+        kFinishedQuest,
+        kFailedQuest,
+        kMissingKnowledge,
+        kNewQuest,
+        LAST_INDEX
+    }
+}

@@ -1,0 +1,11 @@
+namespace RolePlaying
+{
+    public enum eOverheadIconIndex
+    {
+        kNone,
+        kNewQuest,
+        kRunningQuest,
+        kFinishQuest,
+        LAST_INDEX
+    }
+}

@@ -1,0 +1,17 @@
+namespace RolePlaying
+{
+    public sealed class gameSettings
+    {
+        public gameSettings()
+        {
+        }
+
+        private void SettingChangingEventHandler(object sender, System.Configuration.SettingChangingEventArgs e)
+        {
+        }
+
+        private void SettingsSavingEventHandler(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+        }
+    }
+}
