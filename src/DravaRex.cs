@@ -90,6 +90,7 @@ namespace RolePlaying
             MessageManager.Initialize(Global.baseScreenSize, Content);
             InventoryMaster.Initialize(this.Content);
             OverlayMaster.Initialize(this.Content);
+            AmbientSoundMaster.Initialize(Content);
 
             for (int i = 0; i <=9; i++) Debug.debugtext[i] = "Undefinded";
             Debug.debugtext[0] = versionString;
@@ -157,6 +158,12 @@ namespace RolePlaying
         {
             MouseState ms = Mouse.GetState();
 
+            if (DisplayFinalMessage)
+            {
+                base.Update(gameTime);
+                return;
+            }
+
             HandleInput(gameTime);
             // was screen resolution changed?
             if (backbufferHeight != GraphicsDevice.PresentationParameters.BackBufferHeight ||
@@ -171,6 +178,7 @@ namespace RolePlaying
             level.Update(gameTime, keyboardState);
 
             QuestMaster.Update(level.Player);
+            AmbientSoundMaster.Update(gameTime, level.Player);
 
             DialogueMaster.Update(gameTime, level.Player);
             OverlayMaster.Update(level, gameTime);
@@ -283,6 +291,15 @@ namespace RolePlaying
         protected override void Draw(GameTime gameTime)
         {
             GraphicsDevice.Clear(Color.Black);
+
+            if (DisplayFinalMessage)
+            {
+                hudBatch.Begin();
+                Global.DrawShadowedString(hudBatch, Global.messageFont, "Ende - Danke fürs Spielen!", Global.center, Color.Wheat);
+                hudBatch.End();
+                base.Draw(gameTime);
+                return;
+            }
 
             // begin the sprite batch effect
             // Transform binds the camera and all components together

@@ -70,7 +70,7 @@ namespace RolePlaying {
         /// Name of the GameObject will be rendered under it.
         /// </summary>
         public string Name { get; set; }
-        private static string ID { get; set; }
+        private string ID { get; set; }
         private string fileName { get; set; }
 
         /// <summary>
@@ -196,6 +196,12 @@ namespace RolePlaying {
             }
 
         public static GameObject NewFromLevelXml(XmlNode node, Level level) {
+            GameObject created = CreateFromLevelXml(node, level);
+            created.ID = node.Attributes["id"].InnerText;
+            return created;
+        }
+
+        private static GameObject CreateFromLevelXml(XmlNode node, Level level) {
 
             XmlAttributeCollection attributes = node.Attributes;    // objects to spawn
 
@@ -212,7 +218,6 @@ namespace RolePlaying {
 
             // storing there temporarily
             string TypeSpecifier = attributes["type"].InnerText;
-            ID = attributes["id"].InnerText;
 
             switch (TypeSpecifier)
             {

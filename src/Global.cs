@@ -17,6 +17,7 @@ namespace RolePlaying
         public static List<LevelInfo> Levels = new List<LevelInfo>();
         public static List<string> levelNames = new List<string> { "forest", "city", "dungeon", "debug" };
         public static float Volume = .25f;
+        public static float VolumeAmbient = .25f;
 
         public static Vector2 GetPositionFromXml(string line)
         {
@@ -45,6 +46,9 @@ namespace RolePlaying
         public const float MaxMoveSpeed = 1750.0f;
 
         public const float GroundDragFactor = 0.48f;
+
+        public const int tileSize = 64;
+        public const int halfTileSize = 32;
 
         public static int MapWidth;
         public static int MapHeight;

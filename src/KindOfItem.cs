@@ -30,6 +30,7 @@ namespace RolePlaying
         WildRose,       //4
         TechJunk,       //Gerümpel
         Dummy,
+        Lavender,
         LAST_INDEX
     }
 }

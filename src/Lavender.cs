@@ -6,7 +6,7 @@ namespace RolePlaying
         {
             this.Level = level;
             Count = count;
-            this.type = eKindOfItem.Lavender;
+            this.type = KindOfItem.Lavender;
             LoadContent();
         }
 

@@ -76,6 +76,7 @@ namespace RolePlaying
             //Laden
             lvlInfo = XmlLoader.ReadLevelInfoFromXmlFile(this);
             LoadTilesFromFile(fileStream);
+            LoadHeightFile(heightStream);
 
             teleport_inlet = new Animation(Content.Load<Texture2D>("Sprites/Effects/fackel"), 0.3f, true);
 
@@ -617,7 +618,7 @@ namespace RolePlaying
         /// </summary>
         public void OnExitReached()
         {
-            DialogueMaster.AddSentenceToQue(new Sentence(Global.Sound_LevelFinished));
+            DialogueMaster.AddSentenceToQue(new Sentence(Global.Sound_LevelFinished, ""));
             this.reachedExit = true;
         }
 

@@ -14,7 +14,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Audio;
@@ -561,24 +560,24 @@ namespace RolePlaying
             switch (type.ToLower())
             {
                 case "wizard":
-                    return new Wizard(level, temp_pos, name);
+                    return new Wizard(level, temp_pos, name, level.charactersInThisLevel.Count);
 
                 case "girl":
-                    return new Girl(level, temp_pos, name);
+                    return new Girl(level, temp_pos, name, level.charactersInThisLevel.Count);
 
                 case "boy":
-                    return new Boy(level, temp_pos, name);
+                    return new Boy(level, temp_pos, name, level.charactersInThisLevel.Count);
 
                 case "orc":
-                    return new Orc_Knight(level, temp_pos, name);
+                    return new Orc_Knight(level, temp_pos, name, level.charactersInThisLevel.Count);
 
                 case "teacher":
-                    return new Teacher(level, temp_pos, name);
+                    return new Teacher(level, temp_pos, name, level.charactersInThisLevel.Count);
                 case "plum":
-                    return new Plum(level, temp_pos, name);
+                    return new Plum(level, temp_pos, name, level.charactersInThisLevel.Count);
 
                 case "nerd":
-                    return new Nerd(level, temp_pos, name);
+                    return new Nerd(level, temp_pos, name, level.charactersInThisLevel.Count);
 
                 default:
                     throw new Exception(string.Format("Unbekannter Charakter in XML-Datei!: {0}", type));

@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using RolePlaying.Items;
 using System;
 using System.Linq;
 
@@ -169,7 +168,7 @@ namespace RolePlaying
                 int questIndex = 0;
                 foreach (var quest in QuestMaster.allQuests.Values)
                 {
-                    if (quest.State >= QuestState.Open && quest.State <= QuestState.Done)
+                    if (quest.State >= QuestState.New && quest.State <= QuestState.Finished)
                     {
                         questIndex++;
                         Global.DrawShadowedString(batch, Global.invFont, quest.DisplayName, space + new Vector2(0, questIndex * (titleHeight * 1.25f)), Color.Black);

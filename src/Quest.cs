@@ -664,9 +664,14 @@ namespace RolePlaying
         {
             allQuests.Add("moons_wizard", new Quest_Moonshine_For_Wizard(0, c));
             allQuests.Add("ring_girl", new Quest_Ring_For_Girl(1, c));
-            allQuests.Add("use_focusgem", new Quest_Use_Focusgem(2, c));
+            allQuests.Add("use_focus", new Quest_Use_Focusgem(2, c));
             allQuests.Add("use_stand", new Quest_Use_Focusstand(3, c));
             allQuests.Add("heal_boy", new Quest_Heal_For_Boy(4, c));
+            allQuests.Add("beer_wizard", new Quest_Beer_For_Wizard(5, c));
+            allQuests.Add("leave_forest", new Quest_Leave_Island(6, c, "leave_forest"));
+            allQuests.Add("leave_city", new Quest_Leave_Island(7, c, "leave_city"));
+            allQuests.Add("leave_dungeon", new Quest_Leave_Island(8, c, "leave_dungeon"));
+            allQuests.Add("leave_debug", new Quest_Leave_Island(9, c, "leave_debug"));
 
         }
         #endregion

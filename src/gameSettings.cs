@@ -1,6 +1,6 @@
 namespace RolePlaying
 {
-    public sealed class gameSettings
+    public sealed partial class gameSettings
     {
         public gameSettings()
         {

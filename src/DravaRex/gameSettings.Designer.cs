@@ -1,4 +1,4 @@
-namespace DravaRex
+namespace RolePlaying
 {
     using System.Diagnostics;
     using System.CodeDom.Compiler;
