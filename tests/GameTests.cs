@@ -1,0 +1,95 @@
+using System.Xml;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace RolePlaying.Tests
+{
+    /// <summary>Jobs of the running game; the last one leaves every level, so they run by name.</summary>
+    [Collection("Game")]
+    [TestCaseOrderer("RolePlaying.Tests.ByName", "RolePlaying.Tests")]
+    public class GameTests
+    {
+        readonly GameFixture fixture;
+
+        public GameTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        void Frame(params Keys[] keys)
+        {
+            GameFixture.Hold(keys);
+            fixture.Game.RunOneFrame();
+        }
+
+        [Fact]
+        public void AmbientSoundFollowsThePlayerThroughTheForestRegions()
+        {
+            Player player = Global.currentLevel.Player;
+            player.RealPosition = new Vector2(4 * 64 + 32, 25 * 64 + 40);
+            Frame();
+            Assert.Equal(eRegionType.kCave, AmbientSoundMaster.CurrentRegion);
+            player.RealPosition = new Vector2(20 * 64, 28 * 64);
+            Frame();
+            Assert.Equal(eRegionType.kPlains, AmbientSoundMaster.CurrentRegion);
+        }
+
+        [Fact]
+        public void ConsoleShowsTypedKeysAndRunsTheCommand()
+        {
+            Player player = Global.currentLevel.Player;
+            Frame(Keys.LeftShift, Keys.C);
+            Frame();
+            Assert.Equal(PlayerBehavior.Console, player.currentBehavior);
+
+            foreach (Keys key in new[] { Keys.H, Keys.D1, Keys.Back, Keys.I })
+            {
+                Frame(key);
+                Frame();
+            }
+            Assert.Equal("hi", Global.consoleInput);
+
+            int before = MessageManager.Messages.Count;
+            Frame(Keys.Enter);
+            Frame();
+            Assert.Equal("", Global.consoleInput);
+            Assert.Equal("Debug-Text", MessageManager.Messages[before].text);
+
+            Frame(Keys.LeftShift, Keys.C);
+            Frame();
+            Assert.NotEqual(PlayerBehavior.Console, player.currentBehavior);
+        }
+
+        [Fact]
+        public void GameStartsOnTheForestAtTheStartPointOfItsLevelFile()
+        {
+            var xml = new XmlDocument();
+            xml.Load("Content/Levels/forest/Level.xml");
+            Vector2 start = Global.GetPositionFromXml(xml.SelectSingleNode("//Start").Attributes["position"].Value);
+
+            Assert.Equal("forest", fixture.StartLevel.LevelName);
+            Assert.Equal(new Vector2(start.X * 64 + 32, start.Y * 64 + 74), fixture.StartPosition);
+            Assert.Equal(1, fixture.StartLevel.Player.InvContainsItemAmount(KindOfItem.LevelGem));
+        }
+
+        [Fact]
+        public void LeavingEveryLevelThroughItsQuestEndsOnTheFinalMessage()
+        {
+            foreach (string name in Global.levelNames)
+            {
+                Assert.Equal(name, Global.currentLevel.LevelName);
+                Quest leave = QuestMaster.allQuests["leave_" + name];
+                Frame();
+                Assert.Equal(QuestState.New, leave.State);
+
+                leave.ReworkDialogueOptionForQuest(Global.currentLevel, DialogueOptionIndex.acceptTask);
+                Frame();
+                Assert.Equal(QuestState.Running, leave.State);
+            }
+            Assert.True(fixture.Game.DisplayFinalMessage);
+            Frame();
+            Frame();
+        }
+    }
+}
