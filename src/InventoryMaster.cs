@@ -61,6 +61,8 @@ namespace RolePlaying
                             FrameOnSecondInventory = true;
                             Frame_X = 1;
                         }
+                        else
+                            Frame_X = 4;
                     }
                     if (player.Inventory.Count() < FrameIndex())
                     {

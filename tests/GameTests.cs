@@ -23,6 +23,15 @@ namespace RolePlaying.Tests
             fixture.Game.RunOneFrame();
         }
 
+        void Press(Keys key, int times = 1)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Frame(key);
+                Frame();
+            }
+        }
+
         [Fact]
         public void AmbientSoundFollowsThePlayerThroughTheForestRegions()
         {
@@ -71,6 +80,30 @@ namespace RolePlaying.Tests
             Assert.Equal("forest", fixture.StartLevel.LevelName);
             Assert.Equal(new Vector2(start.X * 64 + 32, start.Y * 64 + 74), fixture.StartPosition);
             Assert.Equal(1, fixture.StartLevel.Player.InvContainsItemAmount(KindOfItem.LevelGem));
+        }
+
+        [Fact]
+        public void InventoryFrameStaysInTheLastColumnOnThePlayersSideAndAChests()
+        {
+            Level level = Global.currentLevel;
+            Player player = level.Player;
+            Vector2 before = player.RealPosition;
+            Press(Keys.I);
+            Press(Keys.Right, 5);
+            Assert.Equal(4, InventoryMaster.Frame_X);
+            Assert.False(InventoryMaster.FrameOnSecondInventory);
+            Press(Keys.I);
+            Press(Keys.Back);                   // a Backspace outside a chest's view does not close the next chest
+
+            player.AddToInventory(new Key(level, 123));
+            player.RealPosition = level.objectsInThisLevel.Find(o => o.GetID() == "chest1").RealPosition;
+            Frame();
+            Press(Keys.E);
+            Press(Keys.Right, 2 + 5);           // past the level gem and the key, then five on the chest
+            Assert.Equal(4, InventoryMaster.Frame_X);
+            Assert.True(InventoryMaster.FrameOnSecondInventory);
+            Press(Keys.Back);
+            player.RealPosition = before;
         }
 
         [Fact]

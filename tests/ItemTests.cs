@@ -81,22 +81,28 @@ namespace RolePlaying.Tests
         }
 
         [Fact]
-        public void EBesideACollectableOrAKeyTakesIt()
+        public void EBesideACollectableOrAKeyTakesItAndTheCityKeyOpensTheCityChest()
         {
-            Level level = fixture.NewLevel("forest");
+            Level level = fixture.NewLevel("city");
             Player player = level.Player;
-            GameObject moonshine = Object(level, "moonshine1"), key = Object(level, "key1");
+            GameObject redSun = Object(level, "redsun1"), key = Object(level, "key1");
+            Chest chest = (Chest)Object(level, "chest2");
 
-            GameFixture.StepTo(level, moonshine.RealPosition);
+            GameFixture.StepTo(level, redSun.RealPosition);
             Assert.Equal(PlayerBehavior.NearObject, player.currentBehavior);
             GameFixture.Press(level, Keys.E);
-            Assert.Equal(1, player.InvContainsItemAmount(KindOfItem.Moonshine));
-            Assert.DoesNotContain(moonshine, level.objectsInThisLevel);
+            Assert.Equal(1, player.InvContainsItemAmount(KindOfItem.RedSun));
+            Assert.DoesNotContain(redSun, level.objectsInThisLevel);
 
             GameFixture.StepTo(level, key.RealPosition);
             GameFixture.Press(level, Keys.E);
             Assert.True(player.HasKey(456));
             Assert.DoesNotContain(key, level.objectsInThisLevel);
+
+            GameFixture.StepTo(level, chest.RealPosition);
+            GameFixture.Press(level, Keys.E);
+            Assert.Same(chest.Inventory, InventoryMaster.SecondInventory);
+            GameFixture.Press(level, Keys.Back);
         }
 
         [Fact]
