@@ -446,7 +446,7 @@ namespace RolePlaying
             if(keyState.IsKeyDown(Keys.Back)) { pressed_Key_Backspace = true; }
             if(keyState.IsKeyUp(Keys.Back) && pressed_Key_Backspace==true) {
                     if (currentBehavior == PlayerBehavior.Interacting || (currentBehavior == PlayerBehavior.Inventory && InteractingObject != null) )
-                    { if (InteractingObject.type == GameObjectType.Chest) { StopInteraction(); pressed_Key_Backspace = false; } }
+                    { if (InteractingObject.type == GameObjectType.Chest) { StopInteraction(); } }
                     pressed_Key_Backspace = false;
             }
             #endregion

@@ -53,15 +53,11 @@ namespace RolePlaying.Tests
             Assert.Equal(PlayerBehavior.Console, player.currentBehavior);
 
             foreach (Keys key in new[] { Keys.H, Keys.D1, Keys.Back, Keys.I })
-            {
-                Frame(key);
-                Frame();
-            }
+                Press(key);
             Assert.Equal("hi", Global.consoleInput);
 
             int before = MessageManager.Messages.Count;
-            Frame(Keys.Enter);
-            Frame();
+            Press(Keys.Enter);
             Assert.Equal("", Global.consoleInput);
             Assert.Equal("Debug-Text", MessageManager.Messages[before].text);
 
@@ -97,7 +93,6 @@ namespace RolePlaying.Tests
 
             player.AddToInventory(new Key(level, 123));
             player.RealPosition = level.objectsInThisLevel.Find(o => o.GetID() == "chest1").RealPosition;
-            Frame();
             Press(Keys.E);
             Press(Keys.Right, 2 + 5);           // past the level gem and the key, then five on the chest
             Assert.Equal(4, InventoryMaster.Frame_X);
