@@ -40,7 +40,7 @@ namespace RolePlaying
                         {
                             if (player.Inventory.Count() < 4)
                             {
-                                Frame_X = player.Inventory.Count();
+                                Frame_X = Math.Max(1, player.Inventory.Count());
                             }
                             else
                             {
@@ -117,13 +117,13 @@ namespace RolePlaying
             {
                 player.ShallTakeItem = false;
 
-                if (FrameOnSecondInventory && SecondInventory.Count > 0)
+                if (FrameOnSecondInventory && FrameIndex() <= SecondInventory.Count)
                 {
                     player.AddToInventory(SecondInventory[FrameIndex() - 1]);
                     SecondInventory.RemoveAt(FrameIndex() - 1);
                     
                 }
-                else if (!FrameOnSecondInventory && player.Inventory.Count > 0)
+                else if (!FrameOnSecondInventory && FrameIndex() <= player.Inventory.Count)
                 {
                     player.InteractingObject.AddToInventory(player.Inventory[FrameIndex() - 1]);
                     player.Inventory.RemoveAt(FrameIndex() - 1);

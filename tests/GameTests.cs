@@ -102,6 +102,42 @@ namespace RolePlaying.Tests
         }
 
         [Fact]
+        public void InventoryGivesAndTakesItemsAndLeavesEmptySlotsAndAnEmptyInventoryAlone()
+        {
+            Level level = Global.currentLevel;
+            Player player = level.Player;
+            Vector2 before = player.RealPosition;
+            player.AddToInventory(new Key(level, 123));
+            Chest chest = (Chest)level.objectsInThisLevel.Find(o => o.GetID() == "chest1");
+            player.RealPosition = chest.RealPosition;
+            Press(Keys.E);
+            int held = player.Inventory.Count, inChest = chest.Inventory.Count;
+            Press(Keys.Right, held + inChest);  // the chest's empty slot after its items
+            Press(Keys.Enter);
+            Assert.Equal(held, player.Inventory.Count);
+
+            Press(Keys.Left);
+            Item last = chest.Inventory[inChest - 1];
+            Press(Keys.Enter, 2);               // the last item, then the slot it has left
+            Assert.Equal(last, player.Inventory[held]);
+            Assert.Equal(inChest - 1, chest.Inventory.Count);
+
+            Press(Keys.Left, inChest);          // over to the player's side
+            Press(Keys.Enter, held + 2);        // everything the player holds into the chest, then once more
+            Assert.Empty(player.Inventory);
+            Press(Keys.Right);
+            Press(Keys.Left);                   // back to the player's first slot
+            Assert.Equal(1, InventoryMaster.Frame_X);
+            Assert.False(InventoryMaster.FrameOnSecondInventory);
+
+            Press(Keys.Right);
+            Press(Keys.Enter, held + inChest);  // and everything back
+            Assert.Empty(chest.Inventory);
+            Press(Keys.Back);
+            player.RealPosition = before;
+        }
+
+        [Fact]
         public void LeavingEveryLevelThroughItsQuestEndsOnTheFinalMessage()
         {
             foreach (string name in Global.levelNames)
