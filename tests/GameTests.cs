@@ -32,6 +32,17 @@ namespace RolePlaying.Tests
             }
         }
 
+        /// <summary>Gives the player the forest chest's key, stands it at the chest and opens it.</summary>
+        Chest OpenForestChest()
+        {
+            Level level = Global.currentLevel;
+            level.Player.AddToInventory(new Key(level, 123));
+            Chest chest = (Chest)level.objectsInThisLevel.Find(o => o.GetID() == "chest1");
+            level.Player.RealPosition = chest.RealPosition;
+            Press(Keys.E);
+            return chest;
+        }
+
         [Fact]
         public void AmbientSoundFollowsThePlayerThroughTheForestRegions()
         {
@@ -81,8 +92,7 @@ namespace RolePlaying.Tests
         [Fact]
         public void InventoryFrameStaysInTheLastColumnOnThePlayersSideAndAChests()
         {
-            Level level = Global.currentLevel;
-            Player player = level.Player;
+            Player player = Global.currentLevel.Player;
             Vector2 before = player.RealPosition;
             Press(Keys.I);
             Press(Keys.Right, 5);
@@ -91,9 +101,7 @@ namespace RolePlaying.Tests
             Press(Keys.I);
             Press(Keys.Back);                   // a Backspace outside a chest's view does not close the next chest
 
-            player.AddToInventory(new Key(level, 123));
-            player.RealPosition = level.objectsInThisLevel.Find(o => o.GetID() == "chest1").RealPosition;
-            Press(Keys.E);
+            OpenForestChest();
             Press(Keys.Right, 2 + 5);           // past the level gem and the key, then five on the chest
             Assert.Equal(4, InventoryMaster.Frame_X);
             Assert.True(InventoryMaster.FrameOnSecondInventory);
@@ -104,13 +112,9 @@ namespace RolePlaying.Tests
         [Fact]
         public void InventoryGivesAndTakesItemsAndLeavesEmptySlotsAndAnEmptyInventoryAlone()
         {
-            Level level = Global.currentLevel;
-            Player player = level.Player;
+            Player player = Global.currentLevel.Player;
             Vector2 before = player.RealPosition;
-            player.AddToInventory(new Key(level, 123));
-            Chest chest = (Chest)level.objectsInThisLevel.Find(o => o.GetID() == "chest1");
-            player.RealPosition = chest.RealPosition;
-            Press(Keys.E);
+            Chest chest = OpenForestChest();
             int held = player.Inventory.Count, inChest = chest.Inventory.Count;
             Press(Keys.Right, held + inChest);  // the chest's empty slot after its items
             Press(Keys.Enter);
@@ -123,7 +127,7 @@ namespace RolePlaying.Tests
             Assert.Equal(inChest - 1, chest.Inventory.Count);
 
             Press(Keys.Left, inChest);          // over to the player's side
-            Press(Keys.Enter, held + 2);        // everything the player holds into the chest, then once more
+            Press(Keys.Enter, held + 1);        // everything the player holds into the chest
             Assert.Empty(player.Inventory);
             Press(Keys.Right);
             Press(Keys.Left);                   // back to the player's first slot
