@@ -75,10 +75,10 @@ namespace RolePlaying
             sound_crow = Content.Load<SoundEffect>("Sounds/ambient/crow");
             sound_insects = Content.Load<SoundEffect>("Sounds/ambient/insects");
 
-            sound_ambient_forest = Content.Load<SoundEffect>("Sounds/ambient/ambient_plateau");
+            sound_ambient_forest = Content.Load<SoundEffect>("Sounds/ambient/ambient_forest");
             sound_ambient_forest2 = Content.Load<SoundEffect>("Sounds/ambient/ambient_forest2");
             sound_ambient_plains = Content.Load<SoundEffect>("Sounds/ambient/ambient_plains");
-            sound_ambient_plateau = Content.Load<SoundEffect>("Sounds/ambient/ambient_forest");
+            sound_ambient_plateau = Content.Load<SoundEffect>("Sounds/ambient/ambient_plateau");
             sound_ambient_ruins = Content.Load<SoundEffect>("Sounds/ambient/ambient_ruin");
             sound_ambient_caveEntry = Content.Load<SoundEffect>("Sounds/ambient/ambient_cave");
         }
@@ -185,6 +185,9 @@ namespace RolePlaying
                     break;
                 case eRegionType.kPlateau:
                     soundCurrent = sound_ambient_plateau;
+                    break;
+                case eRegionType.kPlains:
+                    soundCurrent = sound_ambient_plains;
                     break;
                 case eRegionType.kRuins:
                     soundCurrent = sound_ambient_ruins;

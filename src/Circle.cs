@@ -21,7 +21,7 @@ namespace RolePlaying
             var distance = this.Center - v;
             var distanceSquared = distance.LengthSquared();
 
-            return ((distanceSquared > 0) && (distanceSquared < this.Radius * this.Radius));
+            return (distanceSquared < this.Radius * this.Radius);
         }
     }
 }

@@ -345,13 +345,15 @@ namespace RolePlaying {
                 // inactive
                 case ObjectStatus.Deactivated:
 
-                    if (Anim_Active != null)
-                        this.sprite.PlayAnimation(Anim_Active);
+                    if (Anim_Inactive != null)
+                        this.sprite.PlayAnimation(Anim_Inactive);
 
                     break;
 
                 // active
                 case ObjectStatus.Idle:
+                    if (Anim_Active != null)
+                        this.sprite.PlayAnimation(Anim_Active);
                     break;
 
                 // busy

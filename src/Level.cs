@@ -522,12 +522,6 @@ namespace RolePlaying
                 InventoryMaster.Update(player, gameTime);
             else
             {
-                //Aktualisierung:
-                this.Player.Update(gameTime, keyboardState);
-                UpdateNPCs(gameTime);
-                UpdateBullets(gameTime);
-                UpdateGameObjects(gameTime);
-
                 //InventoryMaster
                 if (player.currentBehavior == PlayerBehavior.Inventory)
                     InventoryMaster.Update(player, gameTime);

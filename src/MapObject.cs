@@ -138,7 +138,7 @@ namespace RolePlaying
                     }
                     else
                     {
-                        if (levelNode.FirstChild.Attributes != null)
+                        if (levelNode.FirstChild == null || levelNode.FirstChild.Attributes != null)
                         {
                             ParseMultiNode_Level(levelNode, level);
                         }

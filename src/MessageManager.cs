@@ -64,7 +64,7 @@ namespace RolePlaying
             int c = 0;
             foreach (SystemMessage n in Messages)
             {
-                if (n.display)
+                if (n.display && (!n.debug || Global.ShowDebugInformation))
                 {
                     float w = Global.messageFont.MeasureString(Messages[c].text).X;
                     float h = Global.messageFont.MeasureString("Lorem Ipsum").Y;

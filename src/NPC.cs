@@ -855,7 +855,7 @@ namespace RolePlaying
                             #endregion
 
                             #region Check For Collision
-                            if (objectDown.Collider.Y < this.PointBetweenLegs.Y)
+                            if (objectCurrent.Collider.Y < this.PointBetweenLegs.Y)
                             {
 
                                 Vector2 depth = BoundingRectangle.GetIntersectionDepth(objectCurrent.Collider);

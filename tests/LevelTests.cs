@@ -48,6 +48,21 @@ namespace RolePlaying.Tests
             Level forest = fixture.NewLevel("forest");
             Assert.Equal(new Rectangle(64, 128, 32, 64), forest.tiles[1, 2].Collider);
             Assert.Equal(new Rectangle(64 * 40, 0, 64, 64), forest.GetColliderOfTileAt(40, 0));
+
+            // A comment and an empty element in the level file are passed over.
+            string dir = "Content/Levels/commented/";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                foreach (string file in Directory.GetFiles("Content/Levels/forest"))
+                    File.Copy(file, dir + Path.GetFileName(file), true);
+                File.WriteAllText(dir + "Level.xml", File.ReadAllText(dir + "Level.xml").Replace("<Points>", "<!-- Wald --><Stairs /><Points>"));
+                Assert.Equal(forest.objectsInThisLevel.Count, fixture.NewLevel("commented").objectsInThisLevel.Count);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]
@@ -55,6 +70,11 @@ namespace RolePlaying.Tests
         {
             Level level = fixture.NewLevel("forest");
             Player player = level.Player;
+            // one step a frame
+            Vector2 start = player.RealPosition;
+            level.Update(GameFixture.Time(0), new KeyboardState(Keys.A));
+            Assert.Equal(Math.Round(start.X + player.Velocity.X / 60), player.RealPosition.X);
+
             for (int i = 0; i < 120; i++)
                 level.Update(GameFixture.Time(i), new KeyboardState(Keys.A));
             // stopped by the closed border of column 0
