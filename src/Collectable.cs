@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace RolePlaying {
     public class Collectable : GameObject {
         private Item itemToGet;
-        private int amountToGet;
+        private int amountToGet = 1;
         public List<Item> Inventory { get; set; }
         public KindOfItem typeOfCollectableItem { get; set; }
         private string fileName;

@@ -9,7 +9,7 @@ namespace RolePlaying
         {
             Level = level;
             this.Count = count;
-            type = KindOfItem.Beer;
+            type = KindOfItem.Dummy;
             LoadContent();
         }
 

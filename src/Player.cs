@@ -343,7 +343,7 @@ namespace RolePlaying
            return this.Inventory.Count;
         }
 
-        public void ClearInventory() { for (int cnt = 0; cnt < 10; cnt++) { Inventory[cnt] = null; } }
+        public void ClearInventory() { Inventory.Clear(); }
         public bool HasKey(int check) { foreach (Item item in Inventory) { if (item.type == KindOfItem.Key) { if (item.KeyID == check) { return true; } } } return false; }
         //count
         public int InvContainsItemAmount(KindOfItem check) { for (int itemIndex = 0; itemIndex <= (Inventory.Count - 1); itemIndex++) { if (Inventory[itemIndex].type == check) { return Inventory[itemIndex].Count; } } return 0; }
@@ -352,7 +352,7 @@ namespace RolePlaying
             for (int itemIndex = 0; itemIndex <= (Inventory.Count - 1); itemIndex++) { 
                 if (Inventory[itemIndex].type == type) { 
                     Inventory[itemIndex].Count -= amount;
-                    if (Inventory[itemIndex].Count < 1) { Inventory.RemoveAt(itemIndex); }
+                    if (Inventory[itemIndex].Count < 1) { Inventory.RemoveAt(itemIndex--); }
                 } 
             }
         }
