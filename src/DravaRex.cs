@@ -190,7 +190,6 @@ namespace RolePlaying
             base.Update(gameTime);
 
             MessageManager.Update();
-            DialogueMaster.Update(gameTime, this.level.Player);
 
             // if we reach the exit, load the next level
             if (level.ReachedExit)

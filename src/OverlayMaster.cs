@@ -157,7 +157,7 @@ namespace RolePlaying
                 float titleWidth = Global.infoFont.MeasureString("Tagebuch").X;
                 float titleHeight = Global.infoFont.MeasureString("Tagebuch").Y;
 
-                Vector2 bookPosition = Global.center - new Vector2(InventoryOverlay.Width / 2, InventoryOverlay.Height / 2);
+                Vector2 bookPosition = Global.center - new Vector2(QuestOverlay.Width / 2, QuestOverlay.Height / 2);
 
                 Vector2 titlePosition = bookPosition - new Vector2(titleWidth / 2, 0) + new Vector2(320, 15) * scaleVector;
                 Vector2 space = bookPosition + new Vector2(175, 30);

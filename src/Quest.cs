@@ -230,7 +230,13 @@ namespace RolePlaying
             Speak_AcceptAccept = Content.Load<SoundEffect>(ContentDirectory + "accept_accept");
             Speak_NeedHelp = Content.Load<SoundEffect>(ContentDirectory + "help");
             Speak_tellHelp = Content.Load<SoundEffect>(ContentDirectory + "accept_help");
-            if (finishType == FinishCriterium.TalkToNPC)
+            Speak_backLater = Content.Load<SoundEffect>(ContentDirectory + "back_later");
+            Speak_AcceptLater = Content.Load<SoundEffect>(ContentDirectory + "accept_later");
+            Speak_QuitRunning = Content.Load<SoundEffect>(ContentDirectory + "quit");
+            Speak_DenieQuit = Content.Load<SoundEffect>(ContentDirectory + "denie_quit");
+            Speak_RepeatQuest = Content.Load<SoundEffect>(ContentDirectory + "repeat");
+            Speak_DenieRepeat = Content.Load<SoundEffect>(ContentDirectory + "denie_repeat");
+            if (finishType == FinishCriterium.TalkToNPC || NeedsItemToFinish)
             {
                 Speak_Finish = Content.Load<SoundEffect>(ContentDirectory + "finish");
                 Speak_AcceptFinish = Content.Load<SoundEffect>(ContentDirectory + "accept_finish");
@@ -241,16 +247,12 @@ namespace RolePlaying
                 Speak_AcceptFail = Content.Load<SoundEffect>(ContentDirectory + "accept_fail");
                 Speak_DenieTask = Content.Load<SoundEffect>(ContentDirectory + "denie");
                 Speak_AcceptDenie = Content.Load<SoundEffect>(ContentDirectory + "accept_denie");
-                Speak_QuitRunning = Content.Load<SoundEffect>(ContentDirectory + "quit");
                 Speak_AcceptQuit = Content.Load<SoundEffect>(ContentDirectory + "accept_fail");
-                Speak_DenieQuit = Content.Load<SoundEffect>(ContentDirectory + "denie_quit");
 
             }
             if (IsRepeatable)
             {
-                Speak_RepeatQuest = Content.Load<SoundEffect>(ContentDirectory + "repeat");
                 Speak_AcceptRepeat = Content.Load<SoundEffect>(ContentDirectory + "accept_repeat");
-                Speak_DenieRepeat = Content.Load<SoundEffect>(ContentDirectory + "denie_repeat");
             }
         }
 
@@ -450,6 +452,7 @@ namespace RolePlaying
                     break;
                 case DialogueOptionIndex.denieTask:
                 case DialogueOptionIndex.QuitRunning:
+                case DialogueOptionIndex.acceptQuit:
                     OnFail(level);
                     this.SwitchState(QuestState.Failed);
                     break;
@@ -508,6 +511,8 @@ namespace RolePlaying
             switch (this._state)
             {
                 case QuestState.Waiting:
+                case QuestState.New:
+                case QuestState.Known:
                 case QuestState.Finished:
                 case QuestState.Failed:
                     return null;
@@ -745,7 +750,6 @@ namespace RolePlaying
                 {
                     if (q.State == QuestState.New || q.State == QuestState.Running)
                         return true;
-                    return false;
                 }
             }
             return false;
@@ -810,12 +814,13 @@ namespace RolePlaying
                     if (q.referenceNPC == c.typeNPC)
                     {
                         options.Add(q.ReturnCurrentDialogueOptionsForReferenceNpc());
-                        if (options[0] != null)
+                        options.Remove(null);
+                        if (options.Count > 0)
                             return options;
                     }
                 }
             }
-            return null;
+            return options;
         }
 
         static public Dictionary<string, Quest> allQuests = new Dictionary<string, Quest>();

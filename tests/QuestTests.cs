@@ -22,11 +22,14 @@ namespace RolePlaying.Tests
             return QuestMaster.allQuests[folder];
         }
 
-        /// <summary>Offers the character's options and selects the one with this text.</summary>
+        /// <summary>Offers the character's options and selects the one with this text; both sides of it are voiced.</summary>
         static void Choose(Level level, NPC npc, string text)
         {
             DialogueMaster.CreateDialogueOptions(level.Player, npc);
             DialogueMaster.DiaOptionSelectionIndex = DialogueMaster.DialogueOptions.FindIndex(o => o.Text == text);
+            DialogueOption option = DialogueMaster.DialogueOptions[DialogueMaster.DiaOptionSelectionIndex];
+            Assert.NotNull(option.sentencePlayer.Sound);
+            Assert.NotNull(option.sentenceNPC.Sound);
             DialogueMaster.ShowSelectionBox = true;
             DialogueMaster.SelectDialogueOption(level, GameFixture.Time(1));
         }
@@ -127,13 +130,18 @@ namespace RolePlaying.Tests
         }
 
         [Fact]
-        public void OnlyAQuestThatNeedNotBeDoneCanBeDeniedAndThenRepeated()
+        public void OnlyAQuestThatNeedNotBeDoneCanBeDeniedOrQuitAndThenRepeated()
         {
             Level level = fixture.NewLevel("forest");
             NPC girl = level.GetNpcFromIndex(KindOfNPC.girl);
             Quest must = Quest("use_focus");
             must.SwitchState(QuestState.Known);
             Assert.DoesNotContain(must.ReturnCurrentDialogueOptionsForSourceNpc(), o => o.option == DialogueOptionIndex.denieTask);
+            must.SwitchState(QuestState.Running);
+            Choose(level, level.GetNpcFromIndex(KindOfNPC.teacher), "Ich gebe auf.");
+            Assert.Equal(QuestState.Running, must.State);
+            must.SwitchState(QuestState.Failed);
+            Assert.NotNull(must.ReturnCurrentDialogueOptionsForSourceNpc().Single().sentenceNPC.Sound);
 
             Quest ring = Quest("ring_girl");
             ring.SwitchState(QuestState.Known);
@@ -143,6 +151,35 @@ namespace RolePlaying.Tests
 
             Choose(level, girl, "Darf ich es nochmal versuchen?");
             Assert.Equal(QuestState.Running, ring.State);
+            Choose(level, girl, "Ich komme später wieder.");
+            Assert.Equal(QuestState.Running, ring.State);
+            Choose(level, girl, "Ich gebe auf.");
+            Assert.Equal(QuestState.Failed, ring.State);
+        }
+
+        [Fact]
+        public void AReferenceCharacterOffersTheFinishOfARunningQuestOnly()
+        {
+            Level level = fixture.NewLevel("forest");
+            NPC girl = level.GetNpcFromIndex(KindOfNPC.girl);
+            Quest first = Quest("moons_wizard"), later = Quest("beer_wizard");
+            first.referenceNPC = later.referenceNPC = KindOfNPC.girl;
+            try
+            {
+                first.SwitchState(QuestState.Finished);
+                Quest("ring_girl").SwitchState(QuestState.Finished);
+                later.SwitchState(QuestState.New);
+                DialogueMaster.CreateDialogueOptions(level.Player, girl);
+                Assert.DoesNotContain(DialogueMaster.DialogueOptions, o => o.refQuest == later);
+
+                later.SwitchState(QuestState.Running);
+                Choose(level, girl, "Hier ist dein Bier.");
+                Assert.Equal(QuestState.Finished, later.State);
+            }
+            finally
+            {
+                first.referenceNPC = later.referenceNPC = KindOfNPC.none;
+            }
         }
 
         [Fact]
