@@ -596,23 +596,23 @@ namespace RolePlaying
             Vector2 previousPosition = RealPosition;
 
             // Base velocity is a combination of horizontal and vertical movement control
-            velocity.X += movement_X * 7500.0f * elapsed;
+            velocity.X += movement_X * Global.MoveAcceleration_NPC * elapsed;
             // Example at 60 fps with movement 1: velocity gains 7500 / 60 = 125, drag multiplies
             // it by 0.48 to 60, and the position moves 1 px. Repeated frames settle near 60 / 0.52
             // ≈ 115 px/s.
-            velocity.Y += movement_Y * 7500.0f * elapsed;
+            velocity.Y += movement_Y * Global.MoveAcceleration_NPC * elapsed;
 
             // Apply pseudo-drag horizontally
-            velocity.X *= 0.480f;
+            velocity.X *= Global.GroundDragFactor;
             // With movement at zero, this drag alone reduces velocity to 48 % on each call, so
             // sliding fades within a few frames.
-            velocity.Y *= 0.480f;
+            velocity.Y *= Global.GroundDragFactor;
 
 
 
             // Each axis is capped at ±1750 px/s.
-            velocity.X = MathHelper.Clamp(velocity.X, -1750.0f, 1750.0f);
-            velocity.Y = MathHelper.Clamp(velocity.Y, -1750.0f, 1750.0f);
+            velocity.X = MathHelper.Clamp(velocity.X, -Global.MaxMoveSpeed, Global.MaxMoveSpeed);
+            velocity.Y = MathHelper.Clamp(velocity.Y, -Global.MaxMoveSpeed, Global.MaxMoveSpeed);
 
 
             // Velocity calculations.

@@ -591,11 +591,11 @@ namespace RolePlaying
             velocity.X += movement_X * Global.MoveAcceleration_Player * elapsed;
             velocity.Y += movement_Y * Global.MoveAcceleration_Player * elapsed;
 
-            velocity.X *= 0.48f;
-            velocity.Y *= 0.48f;
+            velocity.X *= Global.GroundDragFactor;
+            velocity.Y *= Global.GroundDragFactor;
 
-            velocity.X = MathHelper.Clamp(velocity.X, -1750f, 1750f); //sets a maximum
-            velocity.Y = MathHelper.Clamp(velocity.Y, -1750f, 1750f);
+            velocity.X = MathHelper.Clamp(velocity.X, -Global.MaxMoveSpeed, Global.MaxMoveSpeed); //sets a maximum
+            velocity.Y = MathHelper.Clamp(velocity.Y, -Global.MaxMoveSpeed, Global.MaxMoveSpeed);
 
             //Updates the RealPosition based on the unit/second velocity times the amount of seconds elapsed this update
             RealPosition += velocity * elapsed;
