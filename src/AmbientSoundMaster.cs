@@ -24,24 +24,24 @@ namespace RolePlaying
         private static SoundEffect sound_ambient_ruins;
         private static SoundEffect sound_ambient_caveEntry;
 
-        private static Point forestTop = new Point(64 * 1, 8 * 64);
-        private static Point forestSize = new Point(9 * 64, 12 * 64);
+        private static Point forestTop = new Point(1 * Global.tileSize, 8 * Global.tileSize);
+        private static Point forestSize = new Point(9 * Global.tileSize, 12 * Global.tileSize);
         public static Rectangle ForestRegion = new Rectangle(forestTop, forestSize);
 
-        private static Point ruinTop = new Point(19 * 64, 10 * 64);
-        private static Point ruinSize = new Point(7 * 64, 5 * 64);
+        private static Point ruinTop = new Point(19 * Global.tileSize, 10 * Global.tileSize);
+        private static Point ruinSize = new Point(7 * Global.tileSize, 5 * Global.tileSize);
         public static Rectangle RuinRegion = new Rectangle(ruinTop, ruinSize);
 
-        private static Point caveTop = new Point(3 * 64, 24 * 64);
-        private static Point caveSize = new Point(4 * 64, 3 * 64);
+        private static Point caveTop = new Point(3 * Global.tileSize, 24 * Global.tileSize);
+        private static Point caveSize = new Point(4 * Global.tileSize, 3 * Global.tileSize);
         public static Rectangle CaveRegion = new Rectangle(caveTop, caveSize);
 
-        private static Point plainsTop = new Point(14 * 64, 23 * 64);
-        private static Point plainsSize = new Point(18 * 64, 10 * 64);
+        private static Point plainsTop = new Point(14 * Global.tileSize, 23 * Global.tileSize);
+        private static Point plainsSize = new Point(18 * Global.tileSize, 10 * Global.tileSize);
         public static Rectangle PlainsRegion = new Rectangle(plainsTop, plainsSize);
 
-        private static Point plateauTop = new Point(18 * 64, 16 * 64);
-        private static Point plateauSize = new Point(14 * 64, 3 * 64);
+        private static Point plateauTop = new Point(18 * Global.tileSize, 16 * Global.tileSize);
+        private static Point plateauSize = new Point(14 * Global.tileSize, 3 * Global.tileSize);
         public static Rectangle PlateauRegion = new Rectangle(plateauTop, plateauSize);
 
         public static eRegionType CurrentRegion;

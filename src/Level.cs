@@ -201,8 +201,8 @@ namespace RolePlaying
             ExitType = type;
             Rectangle rec = new Rectangle();
             MapObject temp = new MapObject(KindOfMaptile.Start, new Vector2(0, 0), null, "Exit");
-            int width = x * 64;
-            int height = y * 64;
+            int width = x * Global.tileSize;
+            int height = y * Global.tileSize;
             switch (type)
             {
                 case KindOfExit.Teleport:
@@ -453,7 +453,7 @@ namespace RolePlaying
         /// </summary>
         private Rectangle GetNullRect(int x, int y)
         {
-            return new Rectangle(x * 64, y * 64, 0, 0);
+            return new Rectangle(x * Global.tileSize, y * Global.tileSize, 0, 0);
         }
 
         #endregion
@@ -479,7 +479,7 @@ namespace RolePlaying
         {
             if (x < lvlInfo.tileCountX && y < lvlInfo.tileCountY && x != -1 && y != -1)
                 return tiles[x, y].Collider;
-            return new Rectangle(x * 64, y * 64, 64, 64);
+            return new Rectangle(x * Global.tileSize, y * Global.tileSize, Global.tileSize, Global.tileSize);
         }
 
         public NPC GetNpcFromIndex(KindOfNPC idx)
@@ -658,7 +658,7 @@ namespace RolePlaying
                         }
 
                         if (tex != null)
-                            spriteBatch.Draw(tex, Vector2.Zero + new Vector2(x * 64, y * 64), null, bg, 0, new Vector2(0, 0), scale, SpriteEffects.None, 0.1f);
+                            spriteBatch.Draw(tex, Vector2.Zero + new Vector2(x * Global.tileSize, y * Global.tileSize), null, bg, 0, new Vector2(0, 0), scale, SpriteEffects.None, 0.1f);
                     }
                 }
             }

@@ -18,8 +18,8 @@ namespace RolePlaying
 
         public Vector2 RealPosition { get { return realPos; }
             set {
-                int trnsX = (int)value.X * 64;
-                int trnsY = (int)value.Y * 64;
+                int trnsX = (int)value.X * Global.tileSize;
+                int trnsY = (int)value.Y * Global.tileSize;
                 realPos = new Vector2(trnsX, trnsY);
             } }
         public Vector2 TileIndex { get { return tileIdx ; } set { tileIdx = value; } }
@@ -45,7 +45,7 @@ namespace RolePlaying
             {
                 int xPos = (int)RealPosition.X;
                 int yPos = (int)RealPosition.Y;
-                return new Rectangle(xPos, yPos, 64, 64);
+                return new Rectangle(xPos, yPos, Global.tileSize, Global.tileSize);
             }
         }
 

@@ -70,10 +70,6 @@ namespace RolePlaying
         private float movement_Y;
 
         const float MaxWaitTime = 0.5f;
-        /// <summary>
-        /// Constants for controlling horizontal movement
-        /// </summary>
-        const float MoveSpeed = 64.0f;
 
         /// <summary>
         /// Backing field of Velocity, changed per component in place by ApplyPhysics. Draw treats
@@ -450,16 +446,16 @@ namespace RolePlaying
        
         public int TileIndex_X()
         {
-            // MoveSpeed serves here as the 64 px tile size. Example: RealPosition (100, 200) gives
+            // Example: RealPosition (100, 200) gives
             // ReferencePosition (100, 190), so tile X is 1 and tile Y is floor(190 / 64) = 2.
             // Math.Floor keeps small negative coordinates in tile -1 instead of truncating them to
             // 0.
-            return (int)Math.Floor(ReferencePosition.X / MoveSpeed);
+            return (int)Math.Floor(ReferencePosition.X / Global.tileSize);
         }
 
         public int TileIndex_Y()
         {
-            return (int)Math.Floor(ReferencePosition.Y / MoveSpeed);
+            return (int)Math.Floor(ReferencePosition.Y / Global.tileSize);
         }
 
         public int TopOffset()
@@ -588,7 +584,7 @@ namespace RolePlaying
         #region update
         public void ApplyPhysics(GameTime gameTime)
         {
-            // Get MoveSpeed time since last update
+            // Get elapsed time since last update
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // Saved so that an axis blocked by HandleCollisions can be detected afterwards and its

@@ -204,8 +204,8 @@ namespace RolePlaying
         else return this.Level.tiles[x, y]; } }
 
         public MapObject HeadTile { get { int x = TileIndex_X(), y = TileIndex_Y()-1; return this.Level.tiles[x, y]; } }
-        public int TileIndex_X() { return (int)Math.Floor((double)ReferencePosition.X / (double)(64)); }
-        public int TileIndex_Y() {return (int)Math.Floor((double)ReferencePosition.Y / (double)(64));}
+        public int TileIndex_X() { return (int)Math.Floor((double)ReferencePosition.X / Global.tileSize); }
+        public int TileIndex_Y() {return (int)Math.Floor((double)ReferencePosition.Y / Global.tileSize);}
 
         public int TopOffset() {
             return (int)(FootTile.RealPosition.Y - BoundingRectanglePosition().Y);

@@ -34,8 +34,8 @@ namespace RolePlaying {
                 {
                     if (this.tType == TeleportType.End) this.level.OnExitReached();
                     else {
-                        Vector2 teleportTarget = targetPosition * (int)Global.tileSize;
-                        level.Player.TeleportTo(teleportTarget + new Vector2(32, 32));
+                        Vector2 teleportTarget = targetPosition * Global.tileSize;
+                        level.Player.TeleportTo(teleportTarget + new Vector2(Global.halfTileSize, Global.halfTileSize));
                     }
                 } else if ( this.statusBeforeInteraction == ObjectStatus.Deactivated)
                 {
