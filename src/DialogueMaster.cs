@@ -119,7 +119,7 @@ namespace RolePlaying
                 {
                     StringWidth = Global.invTitleFont.MeasureString(DialogueTextToDisplay).X;
                     int width = (int)StringWidth - 60; //-60 weil 32 links und 32 rechts ende vom ersten und zweiten pixel vom dritten.
-                    int partCount = (int)(Math.Ceiling((decimal)width / (decimal)64));
+                    int partCount = (int)(Math.Ceiling((decimal)width / 64));
 
                     Vector2 Start = Vector2.Zero;
                     if (partCount % 2 == 0)

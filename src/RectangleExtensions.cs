@@ -44,7 +44,7 @@ namespace RolePlaying
         // returns the center of the rectangle's bottom edge
         public static Vector2 GetBottomCenter(this Rectangle rect)
         {
-            return new Vector2(rect.X + rect.Width / 2.0f, (float)rect.Bottom);
+            return new Vector2(rect.X + rect.Width / 2.0f, rect.Bottom);
         }
     }
 }
