@@ -264,16 +264,16 @@ namespace RolePlaying
         /// </exception>
         public void ReadQuestInformationFromFiles()
         {
-            string oimpFile = Directory + "info.xml";
+            string infoFile = Directory + "info.xml";
             string dialoguesFile = Directory + "dialogues.txt";
 
-            if (!File.Exists(oimpFile) || !File.Exists(dialoguesFile))
+            if (!File.Exists(infoFile) || !File.Exists(dialoguesFile))
             {
                 throw new Exception("Missing quest file!");
             }
 
             XmlDocument doc = new XmlDocument();
-            doc.Load(oimpFile);
+            doc.Load(infoFile);
             var child = doc.ChildNodes[1];
 
             if (child.HasChildNodes)
@@ -554,19 +554,19 @@ namespace RolePlaying
                         options.Add(new DialogueOption(Dial_NeedHelp().Text, Dial_NeedHelp(), Dial_tellHelp(), this, DialogueOptionIndex.needHelp));
 
                     options.Add(new DialogueOption(Dial_backLater().Text, Dial_backLater(), Dial_AcceptLater(), this, DialogueOptionIndex.backLater));
-                    Sentence sentence;
-                    DialogueOptionIndex index;
+                    Sentence runningQuitAnswer;
+                    DialogueOptionIndex runningQuitIndex;
                     if (HasToBeDone)
                     {
-                        index = DialogueOptionIndex.denieQuit;
-                        sentence = Dial_DenieQuit();
+                        runningQuitIndex = DialogueOptionIndex.denieQuit;
+                        runningQuitAnswer = Dial_DenieQuit();
                     }
                     else
                     {
-                        index = DialogueOptionIndex.acceptQuit;
-                        sentence = Dial_AcceptQuit();
+                        runningQuitIndex = DialogueOptionIndex.acceptQuit;
+                        runningQuitAnswer = Dial_AcceptQuit();
                     }
-                    options.Add(new DialogueOption(Dial_QuitRunning().Text, Dial_QuitRunning(), sentence, this, index));
+                    options.Add(new DialogueOption(Dial_QuitRunning().Text, Dial_QuitRunning(), runningQuitAnswer, this, runningQuitIndex));
 
                     break;
 
@@ -574,39 +574,39 @@ namespace RolePlaying
                     options.Add(new DialogueOption(Dial_Finish().Text, Dial_Finish(), Dial_AcceptFinish(), this, DialogueOptionIndex.finishQuest));
 
                     options.Add(new DialogueOption(Dial_backLater().Text, Dial_backLater(), Dial_AcceptLater(), this, DialogueOptionIndex.backLater));
-                    Sentence sentence2;
-                    DialogueOptionIndex index2;
+                    Sentence readyQuitAnswer;
+                    DialogueOptionIndex readyQuitIndex;
                     if (HasToBeDone)
                     {
-                        index2 = DialogueOptionIndex.denieQuit;
-                        sentence2 = Dial_DenieQuit();
+                        readyQuitIndex = DialogueOptionIndex.denieQuit;
+                        readyQuitAnswer = Dial_DenieQuit();
                     }
                     else
                     {
-                        index2 = DialogueOptionIndex.acceptQuit;
-                        sentence2 = Dial_AcceptQuit();
+                        readyQuitIndex = DialogueOptionIndex.acceptQuit;
+                        readyQuitAnswer = Dial_AcceptQuit();
                     }
-                    options.Add(new DialogueOption(Dial_QuitRunning().Text, Dial_QuitRunning(), sentence2, this, index2));
+                    options.Add(new DialogueOption(Dial_QuitRunning().Text, Dial_QuitRunning(), readyQuitAnswer, this, readyQuitIndex));
                     break;
 
                 case QuestState.Finished:
                 case QuestState.Failed:
 
-                    Sentence sentence3;
-                    DialogueOptionIndex index3;
+                    Sentence repeatAnswer;
+                    DialogueOptionIndex repeatIndex;
 
                     if (IsRepeatable)
                     {
-                        index3 = DialogueOptionIndex.acceptRepeat;
-                        sentence3 = Dial_AcceptRepeat();
+                        repeatIndex = DialogueOptionIndex.acceptRepeat;
+                        repeatAnswer = Dial_AcceptRepeat();
                     }
                     else
                     {
-                        index3 = DialogueOptionIndex.denieRepeat;
-                        sentence3 = Dial_DenieRepeat();
+                        repeatIndex = DialogueOptionIndex.denieRepeat;
+                        repeatAnswer = Dial_DenieRepeat();
                     }
 
-                    options.Add(new DialogueOption(Dial_RepeatQuest().Text, Dial_RepeatQuest(), sentence3, this, index3));
+                    options.Add(new DialogueOption(Dial_RepeatQuest().Text, Dial_RepeatQuest(), repeatAnswer, this, repeatIndex));
                     break;
 
                 default:
