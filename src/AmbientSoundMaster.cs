@@ -50,8 +50,8 @@ namespace RolePlaying
         {
             get
             {
-                Random num = new Random(System.DateTime.Now.Second);
-                int seconds = num.Next(3, 10);
+                Random random = new Random(System.DateTime.Now.Second);
+                int seconds = random.Next(3, 10);
                 TimeSpan nextTime = new TimeSpan(0,0,seconds);
 
                 return nextTime;
@@ -132,8 +132,8 @@ namespace RolePlaying
 
         public static void PlayBirdSound()
         {
-            Random num = new Random(System.DateTime.Now.Second);
-            int birdIndex = num.Next(1, 7);
+            Random random = new Random(System.DateTime.Now.Second);
+            int birdIndex = random.Next(1, 7);
 
             SoundEffect birdCurrent = null;
 
@@ -175,8 +175,8 @@ namespace RolePlaying
             switch (CurrentRegion)
             {
                 case eRegionType.kForest:
-                    Random num = new Random(System.DateTime.Now.Second);
-                    int index = num.Next(0, 2);
+                    Random random = new Random(System.DateTime.Now.Second);
+                    int index = random.Next(0, 2);
                     if (index == 1)
                         soundCurrent = sound_ambient_forest2;
                     else

@@ -86,7 +86,7 @@ namespace RolePlaying
         {
 
             // DIALOGOPTIONS
-            float widthPart = Global.invTitleFont.MeasureString("Lorem Ipsum").Y;
+            float lineHeight = Global.invTitleFont.MeasureString("Lorem Ipsum").Y;
 
             Vector2 location = new Vector2(Global.center.X, Global.center.Y - Global.baseScreenSize.Y / 2.2f);
 
@@ -96,7 +96,7 @@ namespace RolePlaying
             if (ShowSelectionBox)
             {
                 batch.Draw(selectionBoxBackground, boxLocation, null, Color.White, 0, new Vector2(0, 0), Global.uiScale, SpriteEffects.None, 0);
-                batch.Draw(selectorSword, boxLocation + new Vector2(-20, DiaOptionSelectionIndex * widthPart + 15), null, Color.White, 0, new Vector2(0, 0), Global.uiScale, SpriteEffects.None, 0);
+                batch.Draw(selectorSword, boxLocation + new Vector2(-20, DiaOptionSelectionIndex * lineHeight + 15), null, Color.White, 0, new Vector2(0, 0), Global.uiScale, SpriteEffects.None, 0);
 
                 int index = 0;
 
@@ -106,7 +106,7 @@ namespace RolePlaying
                     if (index == DiaOptionSelectionIndex)
                         col = Color.Crimson;
 
-                    Global.DrawShadowedString(batch, Global.invTitleFont, option.Text, boxLocation + new Vector2(15, (index * widthPart) + 5), col);
+                    Global.DrawShadowedString(batch, Global.invTitleFont, option.Text, boxLocation + new Vector2(15, (index * lineHeight) + 5), col);
                     index++;
                 }
             }
@@ -143,7 +143,7 @@ namespace RolePlaying
 
 
 
-                    Vector2 stringLocation = location + new Vector2((StringWidth / 2) * -1, widthPart / 2);
+                    Vector2 stringLocation = location + new Vector2((StringWidth / 2) * -1, lineHeight / 2);
                     Global.DrawShadowedString(batch, Global.invTitleFont, DialogueTextToDisplay, stringLocation, Color.Crimson);
                 }
             }

@@ -205,16 +205,14 @@ namespace RolePlaying {
 
             XmlAttributeCollection attributes = node.Attributes;    // objects to spawn
 
-            Vector2 getTilePositionFromXML = Global.GetPositionFromXml(attributes["position"].InnerText);
-            Vector2 getPositionOfInternTile = new Vector2(getTilePositionFromXML.X * Global.tileSize, getTilePositionFromXML.Y * Global.tileSize);
+            Vector2 tilePosition = Global.GetPositionFromXml(attributes["position"].InnerText);
+            Vector2 realStartPos = new Vector2(tilePosition.X * Global.tileSize, tilePosition.Y * Global.tileSize);
             Rectangle currentTile = new Rectangle(
-                    getPositionOfInternTile.ToPoint(),
+                    realStartPos.ToPoint(),
                     new Point(Global.tileSize, Global.tileSize)
                 );
-            Point centerPntForTile = currentTile.GetBottomCenter().ToPoint();
 
-            Vector2 objectCenter = new Vector2(centerPntForTile.X, centerPntForTile.Y);
-            Vector2 realStartPos = new Vector2(getTilePositionFromXML.X * Global.tileSize, getTilePositionFromXML.Y * Global.tileSize);
+            Vector2 objectCenter = currentTile.GetBottomCenter();
 
             // storing there temporarily
             string TypeSpecifier = attributes["type"].InnerText;
@@ -226,7 +224,7 @@ namespace RolePlaying {
                     string Name = attributes["name"].InnerText;
                     string comment = attributes["comment"].InnerText;
 
-                    Chest createdNewChest = new Chest(level, getPositionOfInternTile, Name, Convert.ToInt32(comment));
+                    Chest createdNewChest = new Chest(level, realStartPos, Name, Convert.ToInt32(comment));
 
                     // inventory items
                     foreach (XmlNode curNode in node.ChildNodes)

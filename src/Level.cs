@@ -201,15 +201,15 @@ namespace RolePlaying
             ExitType = type;
             Rectangle rec = new Rectangle();
             MapObject temp = new MapObject(KindOfMaptile.Start, new Vector2(0, 0), null, "Exit");
-            int width = x * Global.tileSize;
-            int height = y * Global.tileSize;
+            int left = x * Global.tileSize;
+            int top = y * Global.tileSize;
             switch (type)
             {
                 case KindOfExit.Teleport:
-                    rec = new Rectangle(width, height, 64, 24);
+                    rec = new Rectangle(left, top, 64, 24);
                     break;
                 case KindOfExit.Marker:
-                    rec = new Rectangle(width + 16, height + 16, 32, 32);
+                    rec = new Rectangle(left + 16, top + 16, 32, 32);
                     break;
             }
 

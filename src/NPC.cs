@@ -463,8 +463,8 @@ namespace RolePlaying
             // Vertical distance from the bounding-box top to the foot tile's RealPosition.Y,
             // truncated to int.
             float top = this.FootTile.RealPosition.Y;
-            float t2 = this.BoundingRectanglePosition().Y;
-            return (int)(top - t2);
+            float boundingTop = this.BoundingRectanglePosition().Y;
+            return (int)(top - boundingTop);
         }
 
         public int LeftOffset()
@@ -472,8 +472,8 @@ namespace RolePlaying
             // The sign chooses the collision branch in HandleCollisions. Example: a foot tile X of
             // 64 and RealPosition.X of 100 give 64 - 68 = -4, which selects the negative branch.
             float left = this.FootTile.RealPosition.X;
-            float l2 = this.BoundingRectanglePosition().X;
-            return (int)(left - l2);
+            float boundingLeft = this.BoundingRectanglePosition().X;
+            return (int)(left - boundingLeft);
         }
         #endregion
 
