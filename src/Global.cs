@@ -27,7 +27,7 @@ namespace RolePlaying
 
         public static KindOfItem GetItemFromString(string line)
         {
-            for (int i = 0; i <= 26; i++)
+            for (int i = 0; i < (int)KindOfItem.LAST_INDEX; i++)
             {
                 if (((KindOfItem)i).ToString() == line)
                     return (KindOfItem)i;

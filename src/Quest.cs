@@ -361,7 +361,7 @@ namespace RolePlaying
                                     int amount = Convert.ToInt32(element.Attributes["amount"].InnerText);
                                     NeedsItemToFinish = true;
 
-                                    for (int i = 0; i <= 26; i++)
+                                    for (int i = 0; i < (int)KindOfItem.LAST_INDEX; i++)
                                     {
                                         if (itemType == ((KindOfItem)i).ToString().ToLower())
                                         {
@@ -376,7 +376,7 @@ namespace RolePlaying
                                     finishType = FinishCriterium.UseObject;
                                     string objectType = element.Attributes["kind"].InnerText;
 
-                                    for (int i = 0; i <= 5; i++)
+                                    for (int i = 0; i <= (int)GameObjectType.LAST_INDEX; i++)
                                     {
                                         if (objectType == ((GameObjectType)i).ToString().ToLower())
                                         {
@@ -390,7 +390,7 @@ namespace RolePlaying
                                     string referenceCharacter = element.Attributes["kind"].InnerText;
 
 
-                                    for (int i = 0; i <= 9; i++)
+                                    for (int i = 0; i <= (int)KindOfNPC.LAST_INDEX; i++)
                                     {
                                         if (referenceCharacter == ((KindOfNPC)i).ToString())
                                         {
@@ -412,7 +412,7 @@ namespace RolePlaying
                             string itemToLoan = element.Attributes["kind"].InnerText;
                             int itemAmount = Convert.ToInt32(element.Attributes["amount"].InnerText);
 
-                            for (int i = 0; i <= 26; i++)
+                            for (int i = 0; i < (int)KindOfItem.LAST_INDEX; i++)
                             {
                                 if (itemToLoan == ((KindOfItem)i).ToString())
                                 {
